@@ -92,17 +92,19 @@ namespace UnityEngine {
 					if (body && a.distance(b.centre()) < a.radius + b.radius) {
 						now.Add((a, b));
 						if (!touching.Contains((a, b))) {
-							foreach (MonoBehaviour behaviour in a.GetComponents<MonoBehaviour>()) {
-								send(behaviour, "OnTriggerEnter2D", b);
-							}
-							foreach (MonoBehaviour behaviour in b.GetComponents<MonoBehaviour>()) {
-								send(behaviour, "OnTriggerEnter2D", a);
-							}
+							enter(a, b);
+							enter(b, a);
 						}
 					}
 				}
 			}
 			touching = now;
+		}
+
+		private static void enter(Collider2D self, Collider2D other) {
+			foreach (MonoBehaviour behaviour in self.GetComponents<MonoBehaviour>()) {
+				send(behaviour, "OnTriggerEnter2D", other);
+			}
 		}
 
 		private static void collect(GameObject go, List<GameObject> found) {
