@@ -111,7 +111,7 @@ public class ChooseLevelController : MonoBehaviour {
 					} else if(rh.collider.gameObject == nextBt && selectedObj == nextBt) {
 						onNextClick();
 					} else if(rh.collider.gameObject == previewBt && selectedObj == previewBt) {
-						onePreviewClick();
+						onPreviewClick();
 					} else {
 						onButtonClick(rh.collider.gameObject);
 					}
@@ -134,7 +134,7 @@ public class ChooseLevelController : MonoBehaviour {
 		StartCoroutine(MoveObject(board, board.transform.localPosition, target, 0.2f));
 	}
 
-	private void onePreviewClick() {
+	private void onPreviewClick() {
 	    Settings.playSound(buttonClick);
 		currentPage--;
 		if(currentPage < 0)

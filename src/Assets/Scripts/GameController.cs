@@ -149,7 +149,7 @@ public class GameController : MonoBehaviour {
 			StartCoroutine(failedSched(0.5f));
 		}
 
-		if(latestBallScript.isRuning()&& ! Params.isStop) {
+		if(latestBallScript.isRunning()&& ! Params.isStop) {
 			Settings.stopBgMusic(bgMusic);
 			Settings.playSound (passSound);
 

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class LevelButtonController : MonoBehaviour {
 
-	private static Color DISBLE_COLOR = new Color(145/255f, 145/255f, 145/255f);
+	private static Color DISABLE_COLOR = new Color(145/255f, 145/255f, 145/255f);
 	private static Color CURRENT_COLOR = new Color(0/255f, 182/255f, 122/255f);
 	public GameObject text;
 	// Use this for initialization
@@ -20,8 +20,8 @@ public class LevelButtonController : MonoBehaviour {
 	}
 
 	public void setDisable() {
-		GetComponent<SpriteRenderer>().color = DISBLE_COLOR;
-		text.GetComponent<TextMesh>().color = DISBLE_COLOR;
+		GetComponent<SpriteRenderer>().color = DISABLE_COLOR;
+		text.GetComponent<TextMesh>().color = DISABLE_COLOR;
 		collider2D.enabled = false;
 	}
 
