@@ -177,7 +177,7 @@ public class Example {
 			choose.levelBtPrefab = prefab;
 			script = choose;
 		} else {
-			script = scene == Settings.PASSED ? controller.AddComponent<PassedLevelController>() : (MonoBehaviour) controller.AddComponent<FailedLevelController>();
+			script = scene == Settings.PASSED ? controller.AddComponent<PassedLevelController>() : controller.AddComponent<FailedLevelController>();
 			addSound(controller, "click");
 			makeButton("playBt", 0, 30, 15, "playGameText");
 			makeButton("chooseLevelBt", 0, 0, 12, "chooseLevelText");

@@ -30,7 +30,6 @@ public class ChooseLevelController : MonoBehaviour {
 		maxPage = 1;
 		float offsetX = 76f;
 		float offsetY = offsetX/6;
-		float DEFAULT_X = MAX_X;
 		float yAcc = MAX_Y;
 		float xAcc = 0f;
 
@@ -46,7 +45,7 @@ public class ChooseLevelController : MonoBehaviour {
 				maxPage++;
 			}
 
-			float posX = (i%7)*offsetY - DEFAULT_X + xAcc;
+			float posX = (i%7)*offsetY - MAX_X + xAcc;
 			buttons[i] = (GameObject) Instantiate(levelBtPrefab, new Vector3(posX, yAcc, 0f), levelBtPrefab.transform.rotation);
 			buttons[i].transform.parent = board.transform;
 			LevelButtonController levelButtonController = buttons[i].GetComponent<LevelButtonController>();

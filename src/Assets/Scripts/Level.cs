@@ -1,6 +1,6 @@
 using System;
 
-[System.Serializable]
+[Serializable]
 public class Level {
 	public float rotateTime_1 = 3f;
 	public float rotateSpeed_1 = 50f;

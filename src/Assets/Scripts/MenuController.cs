@@ -131,7 +131,6 @@ public class MenuController : MonoBehaviour {
 	}
 
 	private void updateSoundButton() {
-		string textToChange = Settings.sound ? "Sound\nis On" : "Sound\nis Off";
-		soundText.GetComponent<TextMesh> ().text = textToChange;
+		soundText.GetComponent<TextMesh> ().text = Settings.sound ? "Sound\nis On" : "Sound\nis Off";
 	}
 }

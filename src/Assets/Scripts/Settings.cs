@@ -47,8 +47,7 @@ public class Settings {
 		}
 
 		if(PlayerPrefs.HasKey(soundSettingsKey)) {
-			int value = PlayerPrefs.GetInt(soundSettingsKey);
-			sound = (value == 0?false:true);
+			sound = PlayerPrefs.GetInt(soundSettingsKey) != 0;
 		}
 	}
 	
@@ -61,7 +60,6 @@ public class Settings {
 	}
 	
 	public static void saveSoundSettings() {
-		int data = sound ? 1 : 0;
-		PlayerPrefs.SetInt (soundSettingsKey, data);
+		PlayerPrefs.SetInt (soundSettingsKey, sound ? 1 : 0);
 	}
 }
