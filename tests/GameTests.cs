@@ -6,12 +6,12 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each job of ../shared/jobs.md played through the example as a player would, then the rules the jobs rest on.
-public class JobTests {
+// Each thing a player does, played through the example as a player would; then the rules those rest on.
+public class GameTests {
 	private string prefsFile = Path.GetTempFileName();
 
 	// The game keeps static state: each test starts from the defaults, with a fresh prefs file.
-	public JobTests() {
+	public GameTests() {
 		Settings.currentLevel = 1;
 		Settings.passLevel = 1;
 		Settings.sound = true;
@@ -50,14 +50,14 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J1_StartShowsMenuFromSavedProgress() {
+	public void StartShowsMenuFromSavedProgress() {
 		string screen = startAt(3);
 		Assert.Contains("playBt PLAY GAME\nchooseBt CHOOSE LEVEL\nsoundBt Sound is On\nrateBt\nmoreBt More Games\n", screen);
 		Assert.Contains("levelText LEVEL 3\npassedLevelText PASSED LEVEL 3\n", screen);
 	}
 
 	[Fact]
-	public void J2_PlayShowsTheCurrentLevel() {
+	public void PlayShowsTheCurrentLevel() {
 		startAt(2);
 		string screen = play("tap PLAY GAME");
 		Level level = LevelFactory.levels[1];
@@ -69,7 +69,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J3_ShootLandsTheTopBallAndTheWheelTurnsAtEachSpeedInTurn() {
+	public void ShootLandsTheTopBallAndTheWheelTurnsAtEachSpeedInTurn() {
 		startAt(71);
 		Assert.DoesNotContain("ball 1\n", play("tap PLAY GAME"));
 		string screen = play("tap");
@@ -87,7 +87,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J4_PassLevelRaisesAndSavesProgress() {
+	public void PassLevelRaisesAndSavesProgress() {
 		Example.start(prefsFile);
 		string screen = playAndPass("wait 1.5");
 		Assert.Contains("stop: music\nsound: pass\n", screen);
@@ -98,7 +98,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J5_FailLevelKeepsProgress() {
+	public void FailLevelKeepsProgress() {
 		Example.start(prefsFile);
 		string screen = playAndFail();
 		Assert.Contains("sound: inject\nstop: music\nsound: fail\n", screen);
@@ -111,7 +111,7 @@ public class JobTests {
 	[Theory]
 	[InlineData(5, "man1", false)]
 	[InlineData(10, "man2", true)]
-	public void J6_LevelTypeShowsItsManDuringPlayOnly(int level, string man, bool pass) {
+	public void LevelTypeShowsItsManDuringPlayOnly(int level, string man, bool pass) {
 		startAt(level);
 		string screen = play("tap PLAY GAME");
 		Assert.Contains(man + "\n", screen);
@@ -129,7 +129,7 @@ public class JobTests {
 	[InlineData("tap CHOOSE LEVEL", "scene: choose\n")]
 	[InlineData("tap homeBt", "scene: menu\n")]
 	[InlineData("esc", "scene: menu\n")]
-	public void J7_PassedScreenLeadsOn(string command, string shown) {
+	public void PassedScreenLeadsOn(string command, string shown) {
 		Example.start(prefsFile);
 		string screen = playAndPass("wait 1.5");
 		Assert.Contains("playBt PLAY GAME\nchooseLevelBt CHOOSE LEVEL\nhomeBt\npassedLevelText PASSED LEVEL 2\ncurrentLevelText LEVEL 2\n", screen);
@@ -141,7 +141,7 @@ public class JobTests {
 	[InlineData("tap CHOOSE LEVEL", "scene: choose\n")]
 	[InlineData("tap homeBt", "scene: menu\n")]
 	[InlineData("esc", "scene: menu\n")]
-	public void J8_FailedScreenLeadsOn(string command, string shown) {
+	public void FailedScreenLeadsOn(string command, string shown) {
 		Example.start(prefsFile);
 		string screen = playAndFail();
 		Assert.Contains("playBt RETRY LEVEL\nchooseLevelBt CHOOSE LEVEL\nhomeBt\npassedLevelText PASSED LEVEL 1\ncurrentLevelText LEVEL 1\n", screen);
@@ -149,7 +149,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J9_ChooseAnUnlockedLevel() {
+	public void ChooseAnUnlockedLevel() {
 		startAt(3);
 		string screen = play("tap CHOOSE LEVEL");
 		Assert.Contains("levelBt 1\nlevelBt 2\nlevelBt 3 #00B67A\nlevelBt 4 #919191\n", screen);
@@ -162,7 +162,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J10_SoundOffIsSavedAndSilent() {
+	public void SoundOffIsSavedAndSilent() {
 		Example.start(prefsFile);
 		string screen = play("tap Sound is On");
 		Assert.Contains("sound: click\n", screen);
@@ -172,14 +172,14 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J11_RateAndMoreGamesOpenTheStore() {
+	public void RateAndMoreGamesOpenTheStore() {
 		Example.start(prefsFile);
 		Assert.Contains("open: " + RateUtils.RateUrl + "\n", play("tap rateBt"));
 		Assert.Contains("open: " + RateUtils.OtherGamesUrl + "\n", play("tap More Games"));
 	}
 
 	[Fact]
-	public void J12_EscapeGoesBackToTheMenuThenQuits() {
+	public void EscapeGoesBackToTheMenuThenQuits() {
 		Example.start(prefsFile);
 		Assert.Contains("scene: menu\n", play("tap PLAY GAME", "esc"));
 		Assert.Contains("scene: menu\n", play("tap CHOOSE LEVEL", "esc"));
@@ -188,7 +188,7 @@ public class JobTests {
 	}
 
 	[Fact]
-	public void J13_ProgressComesBackAfterARestart() {
+	public void ProgressComesBackAfterARestart() {
 		Example.start(prefsFile);
 		playAndPass("wait 1.5");
 		play("tap homeBt", "tap Sound is On", "esc");
