@@ -84,8 +84,8 @@ public class ChooseLevelController : MonoBehaviour {
 		}
 		if(Input.GetMouseButtonDown (0)){
 			Vector3 mousePos = Camera.main.ScreenToWorldPoint (Input.mousePosition);
-			RaycastHit2D[] hit = Physics2D.RaycastAll (mousePos, Vector2.zero);
-			foreach(RaycastHit2D rh in hit){
+			RaycastHit2D[] hits = Physics2D.RaycastAll (mousePos, Vector2.zero);
+			foreach(RaycastHit2D rh in hits){
 				if(rh.collider != null){
 					GameObject go = rh.collider.gameObject;
 					selectedObj = go;
@@ -102,8 +102,8 @@ public class ChooseLevelController : MonoBehaviour {
 			}
 
 			Vector3 mousePos = Camera.main.ScreenToWorldPoint (Input.mousePosition);
-			RaycastHit2D[] hit = Physics2D.RaycastAll (mousePos, Vector2.zero);
-			foreach(RaycastHit2D rh in hit){
+			RaycastHit2D[] hits = Physics2D.RaycastAll (mousePos, Vector2.zero);
+			foreach(RaycastHit2D rh in hits){
 				if(rh.collider != null){
 					if(rh.collider.gameObject == homeBt && selectedObj == homeBt) {
 						onHomeClick();
